@@ -1,0 +1,12 @@
+namespace System.Diagnostics.CodeAnalysis
+{
+    // <summary>Specifies that a method will never return under any circumstance.</summary>
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    [ExcludeFromCodeCoverage]
+    internal sealed class DoesNotReturnAttribute : Attribute
+    {
+        public DoesNotReturnAttribute()
+        {
+        }
+    }
+}
