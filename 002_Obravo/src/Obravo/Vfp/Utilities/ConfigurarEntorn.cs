@@ -26,6 +26,7 @@ public static class ConfigurarEntorn
             return;
         }
 
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(GlobalExceptionHandler).TypeHandle);
         WinFormsSetup(foxProHwnd);
         NLogSetup();
         ChilkatSetup();

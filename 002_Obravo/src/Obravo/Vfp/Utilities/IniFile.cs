@@ -15,17 +15,17 @@ public class IniFile
     #region Win32 API Imports
 #pragma warning disable SYSLIB1054
 
-    [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
+    [DllImport("Kernel32.dll", CharSet = CharSet.Unicode)]
     private static extern int GetPrivateProfileSectionNames(string lpReturnBuffer, int nSize, string lpFileName);
 
-    [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
+    [DllImport("Kernel32.dll", CharSet = CharSet.Unicode)]
     private static extern int GetPrivateProfileSection(
         string lpAppName, // points to section name
         string lpReturnedString, // points to return buffer
         int nSize, // size of return buffer
         string lpFileName); // points to initialization filename
 
-    [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
+    [DllImport("Kernel32.dll", CharSet = CharSet.Unicode)]
     private static extern int GetPrivateProfileString(
         string lpAppName, // points to section name
         string lpKeyName, // points to key name
@@ -34,7 +34,7 @@ public class IniFile
         int nSize, // size of destination buffer
         string lpFileName); // points to initialization filename
 
-    [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
+    [DllImport("Kernel32.dll", CharSet = CharSet.Unicode)]
     private static extern int WritePrivateProfileString(
         string lpAppName, // pointer to section name
         string lpKeyName, // pointer to key name

@@ -1,4 +1,4 @@
-namespace Obravo.Weltanex.Utilities.Properties {
+namespace Obravo.Vfp.Utilities.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -40,7 +40,7 @@ namespace Obravo.Weltanex.Utilities.Properties {
                     // .resources file in this assembly. If the namespace or the resource file is
                     // renamed without updating this string, every property below throws
                     // MissingManifestResourceException on first use.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Obravo.Weltanex.Utilities.Properties.Texts", typeof(Texts).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Obravo.Vfp.Utilities.Properties.Texts", typeof(Texts).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
