@@ -415,7 +415,8 @@ public class DevExpressResourceManager : ResourceManager
             _resourceManagers.Clear();
         }
 
-        base.ReleaseAllResources();
+        // No base call: this manager loads no resource set of its own, and the base class fails on
+        // a manager made with its parameterless constructor.
     }
 
     /// <summary>
