@@ -128,7 +128,27 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        /// <summary>
+        /// With <see cref="LabelAutoSizeMode.Vertical"/> the height follows the shown text, wrapped to
+        /// the width; a height set from outside is replaced by that one.
+        /// </summary>
         public LabelAutoSizeMode AutoSizeMode { get; set; }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (AutoSizeMode == LabelAutoSizeMode.Vertical) Height = 0;
+        }
+
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if (AutoSizeMode == LabelAutoSizeMode.Vertical)
+            {
+                var textSize = new Size(Math.Max(width - Padding.Horizontal, 1), int.MaxValue);
+                height = TextRenderer.MeasureText(DisplayText, Font, textSize, TextFormatFlags.WordBreak).Height + Padding.Vertical;
+            }
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
 
         public new BorderStyles BorderStyle
         {
