@@ -31,6 +31,21 @@ public class ConfigurarEntornTests
         Assert.True(Logged(marker));
     }
 
+    [Fact]
+    public void SetCulture_IsWhatGetCultureGives()
+    {
+        var before = ConfigurarEntorn.GetCulture();
+        try
+        {
+            ConfigurarEntorn.SetCulture("es");
+            Assert.Equal("es-ES", ConfigurarEntorn.GetCulture().Name);
+        }
+        finally
+        {
+            ConfigurarEntorn.SetCulture(before.Name);
+        }
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void LeaveFaultedTask(string message)
     {
