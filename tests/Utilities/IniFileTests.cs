@@ -35,11 +35,15 @@ public class IniFileTests : IDisposable
         ini.SetDouble("S", "Double", 1234.5);
         ini.SetDateTime("S", "Date", new DateTime(2024, 2, 29));
         ini.Set("S", "Text", "yes");
+        ini.Set("S", "Upper", "TRUE");
+        ini.Set("S", "Unknown", "maybe");
 
         Assert.Equal(-42, ini.GetInt("S", "Int"));
         Assert.True(ini.GetBool("S", "On"));
         Assert.False(ini.GetBool("S", "Off", true));
         Assert.True(ini.GetBool("S", "Text"));
+        Assert.True(ini.GetBool("S", "Upper"));
+        Assert.True(ini.GetBool("S", "Unknown", true));
         Assert.Equal(1234.5, ini.GetDouble("S", "Double"));
         Assert.Equal(new DateTime(2024, 2, 29), ini.GetDateTime("S", "Date"));
         Assert.Equal(7, ini.GetInt("S", "Text", 7));

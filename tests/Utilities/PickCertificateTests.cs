@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using Obravo.Vfp.Utilities.Certificates;
 using Xunit;
@@ -22,7 +24,10 @@ public class PickCertificateTests
 
         form.Show();
         var info = Find(form, "lblCertificateInfo").Text;
+        var acceptEnabled = Find(form, "btnAccept").Enabled;
         form.Close();
+
+        Assert.Equal(withCertificate, acceptEnabled);
 
         Assert.Equal("Choose your certificate", form.Text);
         if (withCertificate)
@@ -50,5 +55,8 @@ public class PickCertificateTests
         var result = CertificateHelper.PickCertificate(certificate);
 
         Assert.Equal(returned ? certificate : null, result);
+        // The closed dialog is disposed and no longer listens to the default look and feel.
+        var styleChanged = (Delegate)typeof(UserLookAndFeel).GetField("StyleChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UserLookAndFeel.Default);
+        Assert.DoesNotContain(styleChanged?.GetInvocationList() ?? [], handler => handler.Target is PickCertificate);
     }
 }

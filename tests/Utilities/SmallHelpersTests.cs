@@ -14,6 +14,9 @@ public class SmallHelpersTests
 
         Assert.NotEqual(plain, encrypted);
         Assert.Equal(plain, VerySimpleCypher.DecryptStr(encrypted, "clau"));
+
+        const string wide = "Preu: 12 € — Łódź";
+        Assert.Equal(wide, VerySimpleCypher.DecryptStr(VerySimpleCypher.EncryptStr(wide, "clau"), "clau"));
     }
 
     [Theory]

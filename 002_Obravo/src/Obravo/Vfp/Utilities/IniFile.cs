@@ -53,7 +53,9 @@ public class IniFile
     /// <param name="fileName">Path to INI file. e.g.  "f:/Inifiles/0004_11_Client_2006-2007_v1_1Client_WP.ini"</param>
     public IniFile(string fileName)
     {
-        this._fileName = fileName ?? throw new ArgumentNullException(nameof(fileName));
+        // A relative name is made absolute here, so the file checks and the profile API, which
+        // would look for it in the Windows folder, use the same file.
+        this._fileName = Path.GetFullPath(fileName ?? throw new ArgumentNullException(nameof(fileName)));
     }
 
     #region Private Methods
@@ -92,10 +94,14 @@ public class IniFile
     /// <returns>Value of the key, defaultValue if operation failed or no data is found.</returns>
     private static string IniRead(string fileName, string section, string keyName, string defaultValue)
     {
-        // Initial Buffer size
+        // Initial Buffer size, doubled while the value fills it (a cut value is nSize - 1 long)
         var buffer = new string('\0', 255);
 
-        int length = GetPrivateProfileString(section, keyName, defaultValue, buffer, buffer.Length, fileName);
+        int length;
+        while ((length = GetPrivateProfileString(section, keyName, defaultValue, buffer, buffer.Length, fileName)) == buffer.Length - 1)
+        {
+            buffer = new string('\0', buffer.Length * 2);
+        }
 
         if (length == 0)
         {
@@ -204,7 +210,7 @@ public class IniFile
     /// </returns>
     /// <remarks>
     /// This method returns the file name that was specified during instance 
-    /// creation.
+    /// creation, made absolute.
     /// </remarks>
     public string GetCurrentFileName()
     {
@@ -399,11 +405,11 @@ public class IniFile
         try
         {
             var val = Get(section, property, defaultValue.ToString().ToLower());
-            return val switch
+            return val.ToLowerInvariant() switch
             {
                 "off" or "no" or "disabled" or "false" or "0" or "f" or "n" => false,
                 "yes" or "on" or "enabled" or "true" or "1" or "t" or "y" => true,
-                _ => false
+                _ => defaultValue
             };
         }
         catch

@@ -31,7 +31,8 @@ public static class VerySimpleCypher
                 int pwdChar = password[i % password.Length];
 
                 int encryptedChar = plaintextChar + pwdChar + 64;
-                if (encryptedChar > 255)
+                // Only characters up to 255 wrap; a wider one keeps its sum, so decryption gives it back.
+                if (encryptedChar > 255 && plaintextChar <= 255)
                 {
                     encryptedChar -= 256;
                 }

@@ -22,7 +22,7 @@ public static class CertificateHelper
     /// </returns>
     public static System.Security.Cryptography.X509Certificates.X509Certificate2? PickCertificate(System.Security.Cryptography.X509Certificates.X509Certificate2? certificate = null)
     {
-        var pickCertificate = new PickCertificate(certificate);
+        using var pickCertificate = new PickCertificate(certificate);
         // The cursor is shown before the modal dialog opens, with ConfigurarEntorn.VfpWindow as
         // its owner.
         ConfigurarEntorn.ShowCursor();
@@ -81,7 +81,7 @@ public static class CertificateHelper
     /// <param name="storeName">The store name where to search for certificates (e.g., StoreName.My).</param>
     /// <param name="storeLocation">The store location where to search for certificates (e.g., StoreLocation.CurrentUser).</param>
     /// <returns>
-    /// Returns the selected certificate with its private key exportable, or null if no certificate is selected.
+    /// Returns the selected certificate with its private key, or null if no certificate is selected.
     /// </returns>
     public static System.Security.Cryptography.X509Certificates.X509Certificate2? LoadFromStoreInteractive(
         System.Security.Cryptography.X509Certificates.StoreName storeName = System.Security.Cryptography.X509Certificates.StoreName.My,
@@ -125,12 +125,9 @@ public static class CertificateHelper
         // returned.
         if (collectionSelect.Count > 0)
         {
-            // The result is a new instance built from the selected certificate's RawData with a
-            // null password, not the store object itself.
-            selectedCertificate = new System.Security.Cryptography.X509Certificates.X509Certificate2(
-                collectionSelect[0].RawData,
-                (string?)null,
-                System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.Exportable | System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.PersistKeySet);
+            // The store object itself is returned: a copy built from its RawData would carry the
+            // public part only and lose the private key.
+            selectedCertificate = collectionSelect[0];
         }
 
         // The using declaration would also dispose the store when the method returns. This call
@@ -533,7 +530,7 @@ public static class CertificateHelper
                 string color = field.Value;
                 string pattern = key + @"([^,]+)";
                 result = System.Text.RegularExpressions.Regex.Replace(result, pattern, match =>
-                    $"<color={color}><b>{key}{EscapeHtml(match.Groups[1].Value)}</b></color>",
+                    $"<color={color}><b>{key}{match.Groups[1].Value}</b></color>",
                     System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             }
 

@@ -17,6 +17,10 @@ namespace Obravo.Vfp.Utilities.Certificates
 			{
 				components.Dispose();
 			}
+			if (disposing)
+			{
+				DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged -= DefaultOnStyleChanged;
+			}
 			base.Dispose(disposing);
 		}
 

@@ -28,6 +28,7 @@ namespace Obravo.Vfp.Utilities.Certificates
 			layPrincipal.AllowCustomization = false;
 			CertificateInfoLabelSetup();
 			CurrentCertificate = certificate;
+			UpdateControlsState();
 		}
 
 		protected override void ApplyLocalization()
@@ -60,7 +61,7 @@ namespace Obravo.Vfp.Utilities.Certificates
 		protected void CertificateInfoLabelSetup()
 		{
 			// Subscribes to the static default look-and-feel so the panel color is redone when the
-			// skin changes; the handler is never removed in this class.
+			// skin changes; Dispose removes the handler.
 			UserLookAndFeel.Default.StyleChanged += DefaultOnStyleChanged;
 			AdjustLabelSize();
 			AdjustLabelColor();

@@ -117,7 +117,7 @@ namespace Obravo.Vfp.Utilities.Localization
             // UI culture makes every lookup throw.
             if (!Thread.CurrentThread.CurrentUICulture.Equals(CultureInfo.DefaultThreadCurrentUICulture))
             {
-                throw new InvalidOperationException($"Current UI culture '{Thread.CurrentThread.CurrentUICulture.Name}' differs from the default culture '{CultureInfo.DefaultThreadCurrentUICulture.Name}'.");
+                throw new InvalidOperationException($"Current UI culture '{Thread.CurrentThread.CurrentUICulture.Name}' differs from the default culture '{CultureInfo.DefaultThreadCurrentUICulture?.Name}'.");
             }
 
             return Thread.CurrentThread.CurrentUICulture;
