@@ -28,10 +28,10 @@ public class DevExpressResourceManager : ResourceManager
     /// </summary>
     private readonly Dictionary<(string ResourceName, CultureInfo Culture), string> _stringCache = []; // This is our custom cache.
     /// <summary>
-    /// Keyed by name alone, so a name missed under one culture is skipped for every later culture
-    /// until the process restarts. Adding a manager does not clear this set.
+    /// Keyed by name and culture, like the string cache, so a miss under one culture does not hide
+    /// the name under another. Adding or removing a manager clears this set and the string cache.
     /// </summary>
-    private readonly HashSet<string> _notFoundStrings = []; // Track not found strings.
+    private readonly HashSet<(string ResourceName, CultureInfo Culture)> _notFoundStrings = []; // Track not found strings.
     internal static readonly Logger Logger = LogManager.GetCurrentClassLogger();
     private static readonly object _lock = new();
 
@@ -200,46 +200,48 @@ public class DevExpressResourceManager : ResourceManager
 
         // First check our custom cache.
         var key = (name, culture);
-        // The cache is checked before the not-found set, so a name cached under one culture still
-        // resolves even after it was missed under another.
-        if (_stringCache.TryGetValue(key, out string? value))
+        // The caches and the managers are shared by every thread, so the lookup holds the lock.
+        lock (_lock)
         {
-            Logger.Trace("[CACHEHIT] ({cultureName}) '{resourceName}' => '{resourceValue}'", culture, name, value);
-            return value;
-        }
-
-        // Quick check if resource was previously not found.
-        if (_notFoundStrings.Contains(name))
-        {
-            Logger.Trace("[SKIPNOTFOUND] ({cultureName}) '{resourceName}'", culture, name);
-            return null;
-        }
-
-        // Try to get the resource from our managed resources cache.
-        foreach (var kvp in _resourceManagers)
-        {
-            try
+            if (_stringCache.TryGetValue(key, out string? value))
             {
-                // An empty string counts as a miss, so a translation left blank falls through to
-                // the next manager and may end in the not-found set.
-                var result = kvp.Value.GetString(name, culture);
-                if (!string.IsNullOrEmpty(result))
+                Logger.Trace("[CACHEHIT] ({cultureName}) '{resourceName}' => '{resourceValue}'", culture, name, value);
+                return value;
+            }
+
+            // Quick check if resource was previously not found.
+            if (_notFoundStrings.Contains(key))
+            {
+                Logger.Trace("[SKIPNOTFOUND] ({cultureName}) '{resourceName}'", culture, name);
+                return null;
+            }
+
+            // Try to get the resource from our managed resources cache.
+            foreach (var kvp in _resourceManagers)
+            {
+                try
                 {
-                    Logger.Trace("[FOUND] ({cultureName}) '{resourceName}' => '{resourceValue}'", culture, name, result);
-                    _stringCache[key] = result;
-                    return result;
+                    // An empty string counts as a miss, so a translation left blank falls through to
+                    // the next manager and may end in the not-found set.
+                    var result = kvp.Value.GetString(name, culture);
+                    if (!string.IsNullOrEmpty(result))
+                    {
+                        Logger.Trace("[FOUND] ({cultureName}) '{resourceName}' => '{resourceValue}'", culture, name, result);
+                        _stringCache[key] = result;
+                        return result;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // A failing manager is logged and skipped rather than stopping the search.
+                    Logger.Error(ex);
+                    // Continue with next resource manager.
                 }
             }
-            catch (Exception ex)
-            {
-                // A failing manager is logged and skipped rather than stopping the search.
-                Logger.Error(ex);
-                // Continue with next resource manager.
-            }
-        }
 
-        // If not found, add to cache of not found strings.
-        _notFoundStrings.Add(name);
+            // If not found, add to cache of not found strings.
+            _notFoundStrings.Add(key);
+        }
         Logger.Warn("[NOTFOUND] ({cultureName}) '{resourceName}'", culture, name);
         return null;
     }
@@ -265,21 +267,24 @@ public class DevExpressResourceManager : ResourceManager
         culture ??= Culture ?? CultureInfo.CurrentUICulture;
         Logger.Trace("[GETOBJECT] ({cultureName}) '{resourceName}'", culture, name);
 
-        foreach (var manager in _resourceManagers)
+        lock (_lock)
         {
-            try
+            foreach (var manager in _resourceManagers)
             {
-                var result = manager.Value.GetObject(name, culture);
-                if (result != null)
+                try
                 {
-                    Logger.Trace("[FOUND] ({cultureName}) '{resourceName}' => '{resourceValue}'", culture, name, result);
-                    return result;
+                    var result = manager.Value.GetObject(name, culture);
+                    if (result != null)
+                    {
+                        Logger.Trace("[FOUND] ({cultureName}) '{resourceName}' => '{resourceValue}'", culture, name, result);
+                        return result;
+                    }
                 }
-            }
-            catch (Exception ex)
-            {
-                Logger.Error(ex);
-                // Continue with next resource manager.
+                catch (Exception ex)
+                {
+                    Logger.Error(ex);
+                    // Continue with next resource manager.
+                }
             }
         }
 
@@ -365,8 +370,10 @@ public class DevExpressResourceManager : ResourceManager
         lock (_lock)
         {
             // Registering an existing name replaces the previous manager without releasing it.
-            // Values already cached from it stay.
+            // The caches are cleared, so names are looked up again in the new set of managers.
             _resourceManagers[managerName] = resourceManager;
+            _stringCache.Clear();
+            _notFoundStrings.Clear();
         }
     }
 
@@ -388,9 +395,10 @@ public class DevExpressResourceManager : ResourceManager
 #pragma warning disable CA1416 // This call site is reachable on all platforms. 'ReleaseAllResources()' is unsupported on: 'ios', 'maccatalyst', 'tvos'
                 rm?.ReleaseAllResources();
 #pragma warning restore CA1416 // This call site is reachable on all platforms. 'ReleaseAllResources()' is unsupported on: 'ios', 'maccatalyst', 'tvos'
-                // Strings already cached from this manager remain in the string cache after
-                // removal.
+                // Strings cached from this manager are dropped with the caches.
                 _resourceManagers.Remove(name);
+                _stringCache.Clear();
+                _notFoundStrings.Clear();
             }
         }
     }
@@ -410,9 +418,10 @@ public class DevExpressResourceManager : ResourceManager
 #pragma warning restore CA1416 // This call site is reachable on all platforms. 'ReleaseAllResources()' is unsupported on: 'ios', 'maccatalyst', 'tvos'
             }
 
-            // The caches are not cleared, so earlier results are still returned after every
-            // manager has been dropped.
+            // The caches go with the managers, so no earlier result is returned afterwards.
             _resourceManagers.Clear();
+            _stringCache.Clear();
+            _notFoundStrings.Clear();
         }
 
         // No base call: this manager loads no resource set of its own, and the base class fails on

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Resources;
+using System.Threading;
+using System.Threading.Tasks;
 using DevExpress.CustomLocalization;
 using Xunit;
 
@@ -40,24 +42,27 @@ public class DevExpressResourceManagerTests
         var manager = new TableManager().Add("es-ES", "Rm.Cache", "uno").Add("ca-ES", "Rm.Cache", "un");
         _rm.AddResourceManager("Rm.Cache", manager);
         Assert.Equal("uno", _rm.GetString("Rm.Cache", Es));
+        manager.Add("es-ES", "Rm.Cache", "altre");
+        Assert.Equal("uno", _rm.GetString("Rm.Cache", Es));
+        Assert.Equal("un", _rm.GetString("Rm.Cache", Ca));
 
         _rm.RemoveResourceManager("Rm.Cache");
         Assert.True(manager.Released);
         Assert.False(_rm.GetResourceManagers().ContainsKey("Rm.Cache"));
-        Assert.Equal("uno", _rm.GetString("Rm.Cache", Es));
-        Assert.Null(_rm.GetString("Rm.Cache", Ca));
+        Assert.Null(_rm.GetString("Rm.Cache", Es));
         Assert.Null(_rm.GetString("", Es));
     }
 
     [Fact]
-    public void GetString_RemembersAMissByNameForEveryCulture()
+    public void GetString_RemembersAMissPerCulture_UntilAManagerIsAdded()
     {
-        Assert.Null(_rm.GetString("Rm.Miss", Ca));
+        Assert.Null(_rm.GetString("Rm.Miss", Es));
 
         _rm.AddResourceManager("Rm.Miss", new TableManager().Add("es-ES", "Rm.Miss", "tarde"));
         try
         {
-            Assert.Null(_rm.GetString("Rm.Miss", Es));
+            Assert.Null(_rm.GetString("Rm.Miss", Ca));
+            Assert.Equal("tarde", _rm.GetString("Rm.Miss", Es));
         }
         finally
         {
@@ -90,6 +95,38 @@ public class DevExpressResourceManagerTests
     }
 
     [Fact]
+    public void Lookups_OnTwoThreads_WhileAnotherAddsAndRemovesManagers()
+    {
+        var manager = new TableManager().Add("es-ES", "Rm.Thread", "fil");
+        var stop = false;
+        var writer = Task.Run(() =>
+        {
+            for (var i = 0; !Volatile.Read(ref stop); i++)
+            {
+                _rm.AddResourceManager("Rm.Thread." + i % 4, manager);
+                _rm.RemoveResourceManager("Rm.Thread." + i % 4);
+            }
+        });
+        try
+        {
+            Task.WaitAll(Enumerable.Range(0, 2).Select(reader => Task.Run(() =>
+            {
+                for (var i = 0; i < 2000; i++)
+                {
+                    _rm.GetString($"Rm.Thread.{reader}.{i}", Es);
+                    _rm.GetString("Rm.Thread", i % 2 == 0 ? Es : Ca);
+                    _rm.GetObject("Rm.Thread", Es);
+                }
+            })).ToArray());
+        }
+        finally
+        {
+            Volatile.Write(ref stop, true);
+            writer.Wait();
+        }
+    }
+
+    [Fact]
     public void GetObject_SearchesEveryManagerWithoutCaching()
     {
         var manager = new TableManager().Add("es-ES", "Rm.Object", 42);
@@ -102,7 +139,7 @@ public class DevExpressResourceManagerTests
     }
 
     [Fact]
-    public void ReleaseAllResources_DropsEveryManager_ButKeepsCachedStrings()
+    public void ReleaseAllResources_DropsEveryManagerAndItsCachedStrings()
     {
         var saved = _rm.GetResourceManagers();
         var manager = new TableManager().Add("es-ES", "Rm.Release", "guardado");
@@ -114,7 +151,7 @@ public class DevExpressResourceManagerTests
 
             Assert.True(manager.Released);
             Assert.Empty(_rm.GetResourceManagers());
-            Assert.Equal("guardado", _rm.GetString("Rm.Release", Es));
+            Assert.Null(_rm.GetString("Rm.Release", Es));
         }
         finally
         {
