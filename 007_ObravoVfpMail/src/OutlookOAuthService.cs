@@ -35,7 +35,7 @@ public class OutlookOAuthService
 
         _app = PublicClientApplicationBuilder
             .Create(clientId)
-            .WithAuthority(AzureCloudInstance.AzurePublic, "common", true)
+            .WithAuthority(AzureCloudInstance.AzurePublic, tenantId, true)
             .WithRedirectUri("http://localhost")
             .Build();
 

@@ -20,14 +20,14 @@ namespace Security.Tests.Mail
 
         public void Dispose() => File.Delete(_cacheFile);
 
-        private void WriteCache(string accessToken)
+        private void WriteCache(string accessToken, string realm = Tenant)
         {
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), expires = now + 3600;
             string home = $"{Uid}.{Tenant}", env = "login.microsoftonline.com", common = $"\"home_account_id\": \"{home}\", \"environment\": \"{env}\"";
             File.WriteAllText(_cacheFile, $@"{{
-  ""Account"": {{ ""{home}-{env}-{Tenant}"": {{ {common}, ""realm"": ""{Tenant}"", ""local_account_id"": ""{Uid}"", ""username"": ""anna@obravo.cat"", ""authority_type"": ""MSSTS"" }} }},
+  ""Account"": {{ ""{home}-{env}-{realm}"": {{ {common}, ""realm"": ""{realm}"", ""local_account_id"": ""{Uid}"", ""username"": ""anna@obravo.cat"", ""authority_type"": ""MSSTS"" }} }},
   ""RefreshToken"": {{ ""{home}-{env}-refreshtoken-{ClientId}--"": {{ {common}, ""credential_type"": ""RefreshToken"", ""client_id"": ""{ClientId}"", ""secret"": ""refresh-secret"" }} }},
-  ""AccessToken"": {{ ""{home}-{env}-accesstoken-{ClientId}-{Tenant}-https://outlook.office.com/smtp.send"": {{ {common}, ""credential_type"": ""AccessToken"", ""client_id"": ""{ClientId}"", ""secret"": ""{accessToken}"", ""realm"": ""{Tenant}"", ""target"": ""https://outlook.office.com/SMTP.Send"", ""cached_at"": ""{now}"", ""expires_on"": ""{expires}"", ""extended_expires_on"": ""{expires}"" }} }},
+  ""AccessToken"": {{ ""{home}-{env}-accesstoken-{ClientId}-{realm}-https://outlook.office.com/smtp.send"": {{ {common}, ""credential_type"": ""AccessToken"", ""client_id"": ""{ClientId}"", ""secret"": ""{accessToken}"", ""realm"": ""{realm}"", ""target"": ""https://outlook.office.com/SMTP.Send"", ""cached_at"": ""{now}"", ""expires_on"": ""{expires}"", ""extended_expires_on"": ""{expires}"" }} }},
   ""IdToken"": {{}},
   ""AppMetadata"": {{ ""appmetadata-{env}-{ClientId}"": {{ ""environment"": ""{env}"", ""client_id"": ""{ClientId}"" }} }}
 }}");
@@ -50,6 +50,15 @@ namespace Security.Tests.Mail
             var asyncService = new OutlookOAuthService(ClientId, "common");
             Assert.Equal("access-secret-2", await asyncService.GetAccessTokenAsync());
             Assert.Equal("anna@obravo.cat", asyncService.GetUserEmail());
+        }
+
+        [Fact]
+        public void GetAccessToken_UsesTheTenantGiven()
+        {
+            const string guestTenant = "9e8d7c6b-0000-4000-8000-0000000000c3";
+            WriteCache("guest-secret", guestTenant);
+
+            Assert.Equal("guest-secret", new OutlookOAuthService(ClientId, guestTenant).GetAccessToken());
         }
     }
 }
