@@ -42,10 +42,11 @@ namespace Obravo.Vfp.Dashboards {
         /// <param name="data">Données du tableau de bord à afficher.</param>
         /// <param name="options">Options de configuration du tableau de bord.</param>
         public void BindData(IEnumerable<AccountDashboardDataRow> data, AccountDashboardOptions options) {
-            // Any previous chart is removed first. A repeated bind then replaces it instead of
-            // stacking a second control, and an empty result leaves no stale chart behind.
+            // Any previous chart is removed and disposed first. A repeated bind then replaces it
+            // instead of stacking a second control, and an empty result leaves no stale chart behind.
             if (_chart!=null) {
                 Controls.Remove(_chart);
+                _chart.Dispose();
                 _chart = null;
             }
 

@@ -1,6 +1,7 @@
 using System;
 using Obravo.Vfp.FoxProDatabases.Services;
 using Obravo.Vfp.FoxProDatabases.Models;
+using Obravo.Vfp.Logging;
 
 namespace Obravo.Vfp.Dashboards {
     /// <summary>
@@ -39,8 +40,9 @@ namespace Obravo.Vfp.Dashboards {
                 // the continuation returns to the UI thread, so BindData can touch controls.
                 var data = await _dataService.GetDataAsync(_options);
                 _view.BindData(data, _options);
-            } catch (Exception) {
-
+            } catch (Exception ex) {
+                // The view is left without data; the cause goes to the log.
+                LoggingHelper.Error(ex, "Error loading the dashboard data.");
             }
         }
     }

@@ -3,7 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraCharts;
+using NLog;
+using NLog.Layouts;
 using Obravo.Vfp.Dashboards;
+using Obravo.Vfp.Logging;
 using Security.Tests.Helpers;
 using Xunit;
 
@@ -55,12 +58,21 @@ namespace Security.Tests.Dashboards
         }
 
         [Fact]
-        public void Show_RejectedOptions_LeaveTheFormOpenAndEmpty()
+        public void Show_RejectedOptions_LeaveTheFormOpenAndEmpty_AndLogTheCause()
         {
-            var (title, chart) = Run(Path.Combine(_root, "missing"));
+            LoggingHelper.NLogSetup();
+            var missing = Path.Combine(_root, "missing");
+
+            var (title, chart) = Run(missing);
 
             Assert.Equal("[AccountNumber] AccountName", title);
             Assert.Null(chart);
+            var logFolder = (LogManager.Configuration.Variables["logFolder"] as SimpleLayout).Text;
+            Assert.Contains(Directory.GetFiles(logFolder), file =>
+            {
+                using var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+                return reader.ReadToEnd().Contains($"ERROR Obravo.Vfp.Logging.LoggingHelper Error loading the dashboard data. System.ArgumentException: The databases folder '{missing}'");
+            });
         }
     }
 }

@@ -50,11 +50,12 @@ namespace Security.Tests.FoxProDatabases
         [InlineData(null, 2023, typeof(ArgumentException))] // no folder 01.23
         [InlineData(null, 1899, typeof(ArgumentOutOfRangeException))]
         [InlineData(null, 2101, typeof(ArgumentOutOfRangeException))]
-        public async Task AccountService_RejectsBadFoldersAndYears(string folder, int year, Type expected)
+        [InlineData(null, 2024, typeof(InvalidOperationException), 2)] // no account 2: the read's own error
+        public async Task AccountService_RejectsBadFoldersAndYears(string folder, int year, Type expected, int account = 1)
         {
             DbfWriter.WriteBalances(Path.Combine(_root, "01.24"), Monthly("1", "x", 1));
             var options = new AccountDashboardOptions
-            { DatabasesFolder = folder is null ? _root : folder == "" ? "" : Path.Combine(_root, folder), CompanyId = "01", FiscalYear = year, AccountNumber = 1 };
+            { DatabasesFolder = folder is null ? _root : folder == "" ? "" : Path.Combine(_root, folder), CompanyId = "01", FiscalYear = year, AccountNumber = account };
 
             await Assert.ThrowsAsync(expected, () => new AccountDashboardDataService().GetDataAsync(options));
         }

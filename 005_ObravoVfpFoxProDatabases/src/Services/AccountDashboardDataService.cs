@@ -38,8 +38,7 @@ namespace Obravo.Vfp.FoxProDatabases.Services
 
             DapperSetup();
 
-            // Null when the read fails (it is logged, not thrown), so the row building below
-            // throws a NullReferenceException instead of returning empty data.
+            // A failed read is logged and its exception passed on, so the caller sees the real cause.
             var accountData = await GetAccountData(databaseFolder, options.AccountNumber);
 
             // One row per month, January as 1 through December as 12; each reads that month's
@@ -69,8 +68,7 @@ namespace Obravo.Vfp.FoxProDatabases.Services
             if (string.IsNullOrWhiteSpace(databasePath))
                 throw new ArgumentException("The database path cannot be empty.", nameof(databasePath));
 
-            // Any failure, including a missing account, is logged as a warning and turned into
-            // null.
+            // Any failure, including a missing account, is logged as a warning and rethrown.
             try
             {
                 var connectionStringBuilder = new VfpConnectionStringBuilder
@@ -91,7 +89,7 @@ namespace Obravo.Vfp.FoxProDatabases.Services
             catch (Exception ex)
             {
                 LoggingHelper.Warn($"Error ocurred retrieving annual balance data. (message={ex.Message})");
-                return null;
+                throw;
             }
         }
 
