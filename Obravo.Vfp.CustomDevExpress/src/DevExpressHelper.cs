@@ -55,7 +55,7 @@ namespace Obravo.Vfp.CustomDevExpress
 
         #endregion Public-Methoden
 
-        #region Private-Properties
+        #region Private-Methoden
 
         /// <summary>
         /// Alternative to the custom palette; nothing in this file calls it.
@@ -131,6 +131,6 @@ namespace Obravo.Vfp.CustomDevExpress
             UserLookAndFeel.Default.SetSkinStyle(skin.Name, "Obravo");
         }
 
-        #endregion Private-Properties
+        #endregion Private-Methoden
     }
 }

@@ -31,7 +31,7 @@ namespace Obravo.Vfp.Dashboards {
         /// Méthode appelée lors du chargement du formulaire.
         /// Déclenche l'événement <see cref="LoadData"/> si abonné.
         /// </summary>
-        private void StartupDashboard_Load(object sender, EventArgs e) {
+        private void AccountDashboardForm_Load(object sender, EventArgs e) {
             // With no subscriber, nothing is fetched and the form stays without a chart.
             LoadData?.Invoke(this, EventArgs.Empty);
         }
@@ -96,7 +96,7 @@ namespace Obravo.Vfp.Dashboards {
             this.Name = "AccountDashboardForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "[AccountNumber] AccountName";
-            this.Load += new System.EventHandler(this.StartupDashboard_Load);
+            this.Load += new System.EventHandler(this.AccountDashboardForm_Load);
             this.ResumeLayout(false);
         }
     }

@@ -95,14 +95,14 @@ namespace Obravo.Vfp.FoxProDatabases.Services
 
         private static async Task<BalançCompteComptable> LlegirBalançCompteComptable(VfpConnection connection, int accountNumber)
         {
-            var dataTable = TableAttributeHelper.GetTableName<BalançCompteComptable>();
+            var tableName = TableAttributeHelper.GetTableName<BalançCompteComptable>();
 
             // Account codes are stored padded, so rtrim is needed for an equality match with the
             // unpadded number.
             var query = $@"SELECT
   b.*
 FROM
-  {dataTable} b
+  {tableName} b
 WHERE
   rtrim(b.cuenta) = @AccountNumber";
 
