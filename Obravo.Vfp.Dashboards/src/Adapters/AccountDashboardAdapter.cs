@@ -55,7 +55,7 @@ namespace Obravo.Vfp.Dashboards.Adapters
                 if (chart.Series[i].View is BarSeriesView barView)
                 {
                     barView.Color = color;
-                    barView.Border.Visibility = DevExpress.Utils.DefaultBoolean.True;
+                    barView.Border.Visibility = DefaultBoolean.True;
                     // The border is the same color darkened by 0.35 so adjacent bars stay
                     // distinguishable.
                     barView.Border.Color = color.Darken(0.35f);
@@ -65,7 +65,7 @@ namespace Obravo.Vfp.Dashboards.Adapters
             }
 
             seriesSaldo.Label.TextPattern = "{V}"; // el saldo lleva su propia etiqueta de texto
-            seriesSaldo.LabelsVisibility = DevExpress.Utils.DefaultBoolean.True;
+            seriesSaldo.LabelsVisibility = DefaultBoolean.True;
 
             // Eje horizontal
             var axisX = ((XYDiagram)chart.Diagram).AxisX;
@@ -95,7 +95,7 @@ namespace Obravo.Vfp.Dashboards.Adapters
             axisY.GridLines.LineStyle.Thickness = 1;
 
             // Leyenda
-            chart.Legend.Visibility = DevExpress.Utils.DefaultBoolean.True; // centrada abajo
+            chart.Legend.Visibility = DefaultBoolean.True; // centrada abajo
             chart.Legend.AlignmentHorizontal = LegendAlignmentHorizontal.Center;
             chart.Legend.AlignmentVertical = LegendAlignmentVertical.BottomOutside;
             chart.Legend.Direction = LegendDirection.LeftToRight;

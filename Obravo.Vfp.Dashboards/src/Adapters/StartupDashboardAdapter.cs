@@ -175,14 +175,14 @@ namespace Obravo.Vfp.Dashboards.Adapters
         /// <param name="chart"></param>
         internal static void ApplyChartCustomization(string chartName, ChartControl chart)
         {
-            // ✅ Amaga línies menors dels eixos X i Y
+            // Amaga línies menors dels eixos X i Y
             ((XYDiagram)chart.Diagram).AxisX.Tickmarks.MinorVisible = false;
             ((XYDiagram)chart.Diagram).AxisY.Tickmarks.MinorVisible = false;
 
             // Iterar per totes les sèries
             foreach (Series series in chart.Series)
             {
-                // ✅ Ratlla de les barres
+                // Ratlla de les barres
                 var barView = series.View as BarSeriesView;
                 // Views that are not bar views get no border styling.
                 if (barView != null)

@@ -141,7 +141,7 @@ namespace Obravo.Vfp.FoxProDatabases.Services
                     });
             }
 
-            List<StartupDashboardDataRow> results = yearDataList
+            return yearDataList
                 .Select(
                     yd =>
                     {
@@ -168,7 +168,6 @@ namespace Obravo.Vfp.FoxProDatabases.Services
                         };
                     })
                 .ToList();
-            return results;
         }
 
         private static async Task<List<BalançCompteComptable>> GetBalanceData(

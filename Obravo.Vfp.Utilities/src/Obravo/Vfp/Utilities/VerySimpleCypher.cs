@@ -22,7 +22,6 @@ public static class VerySimpleCypher
         }
 
         var stringBuilder = new StringBuilder();
-        var encryptedString = string.Empty;
         try
         {
             for (int i = 0; i < plainText.Length; i++)
@@ -45,8 +44,7 @@ public static class VerySimpleCypher
             throw new Exception("Error encrypting string.", ex);
         }
 
-        encryptedString = stringBuilder.ToString();
-        return encryptedString;
+        return stringBuilder.ToString();
     }
 
     /// <summary>
@@ -60,7 +58,6 @@ public static class VerySimpleCypher
         }
 
         var stringBuilder = new StringBuilder();
-        var plainText = string.Empty;
         try
         {
             for (int i = 0; i < encryptedString.Length; i++)
@@ -82,7 +79,6 @@ public static class VerySimpleCypher
             throw new Exception("Error decrypting string.", ex);
         }
 
-        plainText = stringBuilder.ToString();
-        return plainText;
+        return stringBuilder.ToString();
     }
 }

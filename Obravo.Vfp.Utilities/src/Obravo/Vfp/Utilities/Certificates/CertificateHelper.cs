@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Windows.Forms;
 using Obravo.Vfp.Utilities.Certificates.Extensions;
@@ -20,7 +22,7 @@ public static class CertificateHelper
     /// <returns>
     /// Returns the selected certificate, or null if the user cancels or no certificate is selected.
     /// </returns>
-    public static System.Security.Cryptography.X509Certificates.X509Certificate2? PickCertificate(System.Security.Cryptography.X509Certificates.X509Certificate2? certificate = null)
+    public static X509Certificate2? PickCertificate(X509Certificate2? certificate = null)
     {
         using var pickCertificate = new PickCertificate(certificate);
         // The cursor is shown before the modal dialog opens, with ConfigurarEntorn.VfpWindow as
@@ -31,8 +33,7 @@ public static class CertificateHelper
         // even when a certificate was passed in.
         if (pickCertificate.DialogResult == DialogResult.OK)
         {
-            certificate = pickCertificate.CurrentCertificate;
-            return certificate;
+            return pickCertificate.CurrentCertificate;
         }
         return null;
     }
@@ -47,10 +48,10 @@ public static class CertificateHelper
     /// <param name="fileName">File name.</param>
     /// <param name="password">Certificate password.</param>
     /// <returns></returns>
-    public static System.Security.Cryptography.X509Certificates.X509Certificate2 LoadFromFile(string fileName, string password)
+    public static X509Certificate2 LoadFromFile(string fileName, string password)
     {
         // Exportable lets the private key loaded from the file be exported again later.
-        return new System.Security.Cryptography.X509Certificates.X509Certificate2(fileName, password, System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.Exportable);
+        return new X509Certificate2(fileName, password, X509KeyStorageFlags.Exportable);
     }
 
     /// <summary>
@@ -59,20 +60,20 @@ public static class CertificateHelper
     /// <param name="rawData">Raw data.</param>
     /// <param name="password">Certificate password.</param>
     /// <returns></returns>
-    public static System.Security.Cryptography.X509Certificates.X509Certificate2 LoadFromRawData(byte[] rawData, string password)
+    public static X509Certificate2 LoadFromRawData(byte[] rawData, string password)
     {
-        return new System.Security.Cryptography.X509Certificates.X509Certificate2(rawData, password, System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.Exportable);
+        return new X509Certificate2(rawData, password, X509KeyStorageFlags.Exportable);
     }
 
     /// <summary>
     /// Displays a dialog with the contents of the certificate
     /// </summary>
     /// <param name="certificate"></param>
-    public static void Show(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    public static void Show(X509Certificate2 certificate)
     {
         // A null certificate fails immediately, before the system certificate dialog is opened.
         if (certificate == null) throw new ArgumentNullException(nameof(certificate));
-        System.Security.Cryptography.X509Certificates.X509Certificate2UI.DisplayCertificate(certificate);
+        X509Certificate2UI.DisplayCertificate(certificate);
     }
     /// <summary>
     /// Loads a certificate from the Windows certificate store by presenting the user with a graphical selection dialog.
@@ -83,22 +84,22 @@ public static class CertificateHelper
     /// <returns>
     /// Returns the selected certificate with its private key, or null if no certificate is selected.
     /// </returns>
-    public static System.Security.Cryptography.X509Certificates.X509Certificate2? LoadFromStoreInteractive(
-        System.Security.Cryptography.X509Certificates.StoreName storeName = System.Security.Cryptography.X509Certificates.StoreName.My,
-        System.Security.Cryptography.X509Certificates.StoreLocation storeLocation = System.Security.Cryptography.X509Certificates.StoreLocation.CurrentUser)
+    public static X509Certificate2? LoadFromStoreInteractive(
+        StoreName storeName = StoreName.My,
+        StoreLocation storeLocation = StoreLocation.CurrentUser)
     {
 
-        using System.Security.Cryptography.X509Certificates.X509Store store = new(storeName, storeLocation);
-        store.Open(System.Security.Cryptography.X509Certificates.OpenFlags.OpenExistingOnly);
+        using X509Store store = new(storeName, storeLocation);
+        store.Open(OpenFlags.OpenExistingOnly);
         var now = DateTime.Now;
 
         // Find valid certificates with private key
         var allCerts = store.Certificates.Find(
-            System.Security.Cryptography.X509Certificates.X509FindType.FindByTimeValid,
+            X509FindType.FindByTimeValid,
             now,
             false);
 
-        var validCertificates = allCerts.Cast<System.Security.Cryptography.X509Certificates.X509Certificate2>()
+        var validCertificates = allCerts.Cast<X509Certificate2>()
             .Where(c => c.HasPrivateKey)
             .ToList();
 
@@ -113,14 +114,14 @@ public static class CertificateHelper
             return null;
         }
 
-        var x509Collection = new System.Security.Cryptography.X509Certificates.X509Certificate2Collection(validCertificates.ToArray());
-        var collectionSelect = System.Security.Cryptography.X509Certificates.X509Certificate2UI.SelectFromCollection(
+        var x509Collection = new X509Certificate2Collection(validCertificates.ToArray());
+        var collectionSelect = X509Certificate2UI.SelectFromCollection(
             x509Collection,
             Properties.Texts.CertificateHelper_LoadFromStoreInteractive_SelectCertificate,
             Properties.Texts.CertificateHelper_LoadFromStoreInteractive_SelectACertificateFromList,
-            System.Security.Cryptography.X509Certificates.X509SelectionFlag.SingleSelection);
+            X509SelectionFlag.SingleSelection);
 
-        System.Security.Cryptography.X509Certificates.X509Certificate2? selectedCertificate = null;
+        X509Certificate2? selectedCertificate = null;
         // An empty result means the user cancelled the selection dialog. In that case null is
         // returned.
         if (collectionSelect.Count > 0)
@@ -143,7 +144,7 @@ public static class CertificateHelper
     /// <param name="password">The password to set on the loaded certificate.</param>
     /// <param name="parentForm">Parent form of the form to be created.</param>
     /// <returns>Returns the loaded certificate, or null if an issue occurs.</returns>
-    public static System.Security.Cryptography.X509Certificates.X509Certificate2? LoadFromFileInteractive(out string password, IWin32Window? parentForm = null)
+    public static X509Certificate2? LoadFromFileInteractive(out string password, IWin32Window? parentForm = null)
     {
         // The out parameter is set to an empty string before anything can fail, so callers always
         // get a non-null value on the cancel and error paths.
@@ -190,15 +191,15 @@ public static class CertificateHelper
         }
     }
 
-    private static System.Security.Cryptography.X509Certificates.X509Certificate2? LoadFromFileInteractiveGetPassword(string fileNameCertificate, out string password, IWin32Window? parentForm = null)
+    private static X509Certificate2? LoadFromFileInteractiveGetPassword(string fileNameCertificate, out string password, IWin32Window? parentForm = null)
     {
         password = "";
         int cont = 0;
         try
         {
-            return new System.Security.Cryptography.X509Certificates.X509Certificate2(fileNameCertificate, (string?)null, System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.Exportable | System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.PersistKeySet);
+            return new X509Certificate2(fileNameCertificate, (string?)null, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
         }
-        catch (System.Security.Cryptography.CryptographicException)
+        catch (CryptographicException)
         {
         }
 
@@ -214,9 +215,9 @@ public static class CertificateHelper
             if (password == null) return null;
             try
             {
-                return new System.Security.Cryptography.X509Certificates.X509Certificate2(fileNameCertificate, password, System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.Exportable | System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.PersistKeySet);
+                return new X509Certificate2(fileNameCertificate, password, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
             }
-            catch (System.Security.Cryptography.CryptographicException)
+            catch (CryptographicException)
             {
                 // On attempts 1 and 2 a warning shows how many tries remain (3 - cont, so 2 and
                 // then 1). On the third attempt an error is shown instead, formatted with the
@@ -319,7 +320,7 @@ public static class CertificateHelper
     /// </summary>
     /// <param name="certificate">The certificate to check.</param>
     /// <returns>True if it is exportable, false if not or if it needs the password to determine.</returns>
-    public static bool IsExportable(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    public static bool IsExportable(X509Certificate2 certificate)
     {
         // A null certificate is reported as not exportable rather than throwing.
         return certificate != null && certificate.IsExportable();
@@ -330,7 +331,7 @@ public static class CertificateHelper
     /// </summary>
     /// <param name="certificate">The certificate to check.</param>
     /// <returns>True if the current date falls between the validity dates of the certificate.</returns>
-    public static bool IsCurrent(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    public static bool IsCurrent(X509Certificate2 certificate)
     {
         return certificate != null && certificate.IsCurrent();
     }
@@ -340,7 +341,7 @@ public static class CertificateHelper
     /// </summary>
     /// <param name="certificate">The certificate to check.</param>
     /// <returns>The number of remaining days. Can be negative if already expired. Returns 0 if the certificate is null.</returns>
-    public static int GetRemainingDays(System.Security.Cryptography.X509Certificates.X509Certificate2? certificate)
+    public static int GetRemainingDays(X509Certificate2? certificate)
     {
         // A null certificate gives 0 days, the same value as a certificate expiring today.
         if (certificate == null) return 0;
@@ -352,7 +353,7 @@ public static class CertificateHelper
     /// </summary>
     /// <param name="certificate">The certificate to check.</param>
     /// <returns>The common name, or an empty string if not found or an issue occurs.</returns>
-    public static string GetCommonName(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    public static string GetCommonName(X509Certificate2 certificate)
     {
         return certificate != null ? certificate.GetCommonName() : "";
     }
@@ -362,7 +363,7 @@ public static class CertificateHelper
     /// </summary>
     /// <param name="certificate">The certificate to check.</param>
     /// <returns>The NotAfter date, or DateTime.MinValue if the certificate is null.</returns>
-    public static DateTime GetValidUntil(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    public static DateTime GetValidUntil(X509Certificate2 certificate)
     {
         // DateTime.MinValue marks a missing certificate. Compare against it rather than treating
         // it as a real date.
@@ -374,7 +375,7 @@ public static class CertificateHelper
     /// </summary>
     /// <param name="certificate">The certificate to check.</param>
     /// <returns>The application's validity status for the certificate.</returns>
-    public static CertificateValidityStatus GetValidityStatus(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    public static CertificateValidityStatus GetValidityStatus(X509Certificate2 certificate)
     {
         if (certificate == null)
             return CertificateValidityStatus.Null;
@@ -423,7 +424,7 @@ public static class CertificateHelper
     /// </summary>
     /// <param name="certificate">The certificate to process.</param>
     /// <returns>An HTML formatted string with the certificate details.</returns>
-    public static string CertificateInfoToHtml(System.Security.Cryptography.X509Certificates.X509Certificate2? certificate)
+    public static string CertificateInfoToHtml(X509Certificate2? certificate)
     {
         // A null certificate gives an empty string, not an error line.
         if (certificate == null) return "";
@@ -601,12 +602,11 @@ public static class CertificateHelper
     /// Reading PublicKey.Key can throw for key algorithms the framework cannot turn into a key
     /// object. In that case the size shows as the unknown text instead of breaking the summary.
     /// </summary>
-    private static string GetPublicKeySize(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    private static string GetPublicKeySize(X509Certificate2 certificate)
     {
         try
         {
-            int keySize = certificate.PublicKey.Key.KeySize;
-            return keySize.ToString();
+            return certificate.PublicKey.Key.KeySize.ToString();
         }
         catch
         {
@@ -619,7 +619,7 @@ public static class CertificateHelper
     /// is absent or unreadable. An empty string makes CertificateInfoToHtml omit the section
     /// entirely.
     /// </summary>
-    private static string GetEnhancedKeyUsage(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    private static string GetEnhancedKeyUsage(X509Certificate2 certificate)
     {
         try
         {
@@ -637,7 +637,7 @@ public static class CertificateHelper
     /// Same contract as GetEnhancedKeyUsage: the escaped text, or an empty string so the section is
     /// skipped.
     /// </summary>
-    private static string GetBasicConstraints(System.Security.Cryptography.X509Certificates.X509Certificate2 certificate)
+    private static string GetBasicConstraints(X509Certificate2 certificate)
     {
         try
         {

@@ -97,8 +97,7 @@ namespace Obravo.Vfp.Utilities.Certificates
 		{
 			// Looks up the "Paint High" color of the default palette of the current skin, so the
 			// info panel follows the active skin.
-			Color skinColor = CommonSkins.GetSkin(UserLookAndFeel.Default).SvgPalettes[Skin.DefaultSkinPaletteName]["Paint High"].Value;
-			sclLblCertificateInfo.BackColor = skinColor;
+			sclLblCertificateInfo.BackColor = CommonSkins.GetSkin(UserLookAndFeel.Default).SvgPalettes[Skin.DefaultSkinPaletteName]["Paint High"].Value;
 		}
 
 		private void SetCertificate(X509Certificate2 certificate)

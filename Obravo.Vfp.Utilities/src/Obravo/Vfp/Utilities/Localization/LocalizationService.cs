@@ -159,8 +159,7 @@ namespace Obravo.Vfp.Utilities.Localization
 
             try
             {
-                var c = new CultureInfo(defaultCultureInfoName).TwoLetterISOLanguageName;
-                return (c).ToLower();
+                return new CultureInfo(defaultCultureInfoName).TwoLetterISOLanguageName.ToLower();
             }
             catch (CultureNotFoundException)
             {
