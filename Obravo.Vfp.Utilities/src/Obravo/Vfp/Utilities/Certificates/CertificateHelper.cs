@@ -9,7 +9,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Windows.Forms;
 using Obravo.Vfp.Utilities.Certificates.Extensions;
-using FileAccess = System.IO.FileAccess;
 
 namespace Obravo.Vfp.Utilities.Certificates;
 
